@@ -561,10 +561,10 @@ namespace com.renterix.security
                 // A new Guid is mixed into the text, so the same file gives a different code on
                 // every call.
                 sAutoridad = oFileInfo.CreationTime.ToShortDateString() + " " + oFileInfo.CreationTime.ToShortTimeString() + Guid.NewGuid().ToString();
-                String hash = crc32.ComputeChecksum(Encoding.Default.GetBytes(sAutoridad)).ToString();
+                String hash = crc32.ComputeChecksum(Encoding.Default.GetBytes(sAutoridad)).ToString().PadLeft(8, '0');
                 // The checksum text is split into groups of 4, 4 and the remainder. A checksum
-                // text of 1234567890 gives "1234-5678-90". Substring needs at least eight
-                // characters here.
+                // text of 1234567890 gives "1234-5678-90"; a shorter one is padded to eight
+                // digits with leading zeros.
                 String codigogenerado = sTipoDocumento + "-" + hash.Substring(0, 4) + "-" + hash.Substring(4, 4) + "-" + hash.Substring(8, hash.Length - 8);
 
                 return codigogenerado;
@@ -850,13 +850,13 @@ namespace com.renterix.security
             {
                 // Save config and x.
                 bool fileconfigchanged = false;
-                // The configuration file is saved only when algorithm or format differs from the
-                // current values, or when a non-default XAdES version or envelope type is
-                // requested. Repeated calls with the same defaults skip the disk write.
+                // The configuration file is saved only when algorithm, format, XAdES version or
+                // envelope type differs from the current values. Repeated calls with the same
+                // values skip the disk write.
                 if (eFirmaConfigurador.AlgoritmoCurrent != algoritmofirma 
                     || eFirmaConfigurador.FormatoCurrent != Formato 
-                    || versionXades != EnumXadesVersion.v_1_4_2 
-                    || TipoFirmaXML != EnumXMLTipoFirma.Envelop)
+                    || eFirmaConfigurador.OpcionesINICurrent.XmlXadesVer != (int)versionXades 
+                    || eFirmaConfigurador.OpcionesINICurrent.XmlTipoFirma != (int)TipoFirmaXML)
                 {
                     fileconfigchanged = true;
                 }
