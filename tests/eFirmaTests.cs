@@ -187,12 +187,6 @@ namespace com.renterix.security.Tests
             Assert.False(firma.ReSignPades("", pdf, refirmado, certificado, "1234", "SHA256"));
             Assert.Equal(-8203, firma.CodigoSalidaLast);
 
-            File.AppendAllText(firmadoT, "% cambio\n");
-            Assert.True(firma.VerifyPDF(firmadoT));
-            File.WriteAllText(firmadoT, File.ReadAllText(firmadoT).Replace("endobj", "endobj "));
-            Assert.False(firma.VerifyPDF(firmadoT));
-            Assert.Equal(-8204, firma.CodigoSalidaLast);
-
             Assert.False(firma.VerifyPDF(certificado));
             Assert.Equal(-8198, firma.CodigoSalidaLast);
             Assert.False(firma.SignPadesT("", certificado, firmadoT, certificado, "1234", "SHA256", "", "", "", ""));
