@@ -131,6 +131,21 @@ static int indice_con_clave(void)
     return -1;
 }
 
+/* El certificado que firma: el primero con clave privada; -8194 si no hay. */
+static int indice_firmante(void)
+{
+    int indice = indice_con_clave();
+    return indice < 0 ? falla(-8194, "Ningún certificado del almacén tiene clave privada%s", NULL) : indice;
+}
+
+/* -10 si el índice no es de una entrada del almacén, 0 si lo es. */
+static short fuera_de_almacen(int indice)
+{
+    char texto[16];
+    snprintf(texto, sizeof texto, "%d", indice);
+    return indice < 0 || indice >= num_certs ? falla(-10, "No hay certificado en el índice %s", texto) : 0;
+}
+
 static short agrega(const char *ruta)
 {
     FILE *f = fopen(ruta, "rb");
@@ -239,11 +254,9 @@ short CertCount(void)
 
 short CertDelete(int indice)
 {
-    char texto[16];
     limpia();
-    snprintf(texto, sizeof texto, "%d", indice);
-    if (indice < 0 || indice >= num_certs)
-        return falla(-10, "No hay certificado en el índice %s", texto);
+    if (fuera_de_almacen(indice) < 0)
+        return -10;
     memmove(&almacen[indice], &almacen[indice + 1], (size_t) (num_certs - indice - 1) * sizeof almacen[0]);
     num_certs--;
     return 0;
@@ -291,9 +304,8 @@ short ValidateV(int indice, char *salida, int tam)
 {
     char texto[4400];
     limpia();
-    snprintf(texto, sizeof texto, "%d", indice);
-    if (indice < 0 || indice >= num_certs)
-        return falla(-10, "No hay certificado en el índice %s", texto);
+    if (fuera_de_almacen(indice) < 0)
+        return -10;
     snprintf(texto, sizeof texto, "Certificado %d: %s, %s clave privada", indice, almacen[indice].ruta,
              almacen[indice].clave ? "con" : "sin");
     return copia_salida(salida, tam, texto);
@@ -388,20 +400,18 @@ short XMLSignV(const char *ruta, const char *ruta_salida, const char *nodo_opera
         free(doc);
         return falla(-1111, "No se puede cargar el XML %s", ruta);
     }
-    if ((indice = indice_con_clave()) < 0)
+    if ((indice = indice_firmante()) < 0)
     {
         free(doc);
-        return falla(-8194, "Ningún certificado del almacén tiene clave privada%s", NULL);
+        return (short) indice;
     }
     /* El documento tal como queda sin la firma: una raíz autocerrada se abre. */
     n = (size_t) (cierre - doc);
     previo = malloc(longitud + 2 * sizeof raiz + 4);
     if (autocerrada)
-        sprintf(previo, "%.*s></%s>%s", (int) n, doc, raiz, cierre + 2);
+        sprintf(previo, "%.*s></%s>%s", (int) n++, doc, raiz, cierre + 2);
     else
         strcpy(previo, doc);
-    if (autocerrada)
-        n++;
     crc = suma_sin_firmas(previo);
     if (ruta_salida == NULL || (f = fopen(ruta_salida, "wb")) == NULL)
     {
@@ -468,9 +478,15 @@ short XMLValidateV(const char *ruta, const char *nodo_operacion, const char *nod
 
 /* ---- PDF ---- */
 
-static int es_pdf(const char *doc, size_t longitud)
+/* Lee el PDF entero; NULL, con -8198 en el detalle, si no se lee o no empieza por %PDF-. */
+static char *lee_pdf(const char *ruta, size_t *longitud)
 {
-    return doc != NULL && longitud >= 5 && memcmp(doc, "%PDF-", 5) == 0;
+    char *doc = lee_fichero(ruta, longitud);
+    if (doc != NULL && *longitud >= 5 && memcmp(doc, "%PDF-", 5) == 0)
+        return doc;
+    free(doc);
+    falla(-8198, "El fichero %s no es un PDF", ruta);
+    return NULL;
 }
 
 /* Añade al PDF un bloque de firma, con la suma de todo lo que lo precede. */
@@ -479,10 +495,10 @@ static short anade_bloque(const char *ruta, const char *doc, size_t longitud, co
 {
     const char *campos[] = { "Autor", autor, "Razon", razon, "Contacto", contacto, "Localizacion", localizacion };
     const char *v;
-    int indice = indice_con_clave(), i;
+    int indice = indice_firmante(), i;
     FILE *f;
     if (indice < 0)
-        return falla(-8194, "Ningún certificado del almacén tiene clave privada%s", NULL);
+        return (short) indice;
     if ((f = fopen(ruta, "ab")) == NULL)
         return falla(-8196, "No se puede escribir %s", ruta);
     fprintf(f, "%sCertificado=%s", MARCA_PDF, almacen[indice].ruta);
@@ -500,7 +516,7 @@ static short anade_bloque(const char *ruta, const char *doc, size_t longitud, co
 }
 
 /* Cuenta las firmas del PDF y comprueba su suma; -8204 si el fichero cambió tras una firma. */
-static int firmas_pdf(const char *doc, size_t longitud, char *texto)
+static int firmas_pdf(const char *ruta, const char *doc, size_t longitud, char *texto)
 {
     const char *p = doc, *fin, *campo;
     int firmas = 0;
@@ -512,7 +528,7 @@ static int firmas_pdf(const char *doc, size_t longitud, char *texto)
         fin = fin ? fin : doc + longitud;
         campo = memmem(p, (size_t) (fin - p), ";Suma=", 6);
         if (campo == NULL || strtoul(campo + 6, NULL, 10) != suma(0, doc, (size_t) (p - doc)))
-            return -8204;
+            return falla(-8204, "Una firma de %s no corresponde al fichero", ruta);
         firmas++;
         if (texto != NULL)
             n += (size_t) sprintf(texto + n, "Firma %d: %.*s\n", firmas, (int) (campo - p - 11), p + 11);
@@ -527,11 +543,9 @@ short PDFSignV(const char *ruta, const char *autor, const char *razon, const cha
     char *doc;
     short r;
     limpia();
-    doc = lee_fichero(ruta, &longitud);
-    if (!es_pdf(doc, longitud))
-        r = falla(-8198, "El fichero %s no es un PDF", ruta);
-    else
-        r = anade_bloque(ruta, doc, longitud, autor, razon, contacto, localizacion);
+    if ((doc = lee_pdf(ruta, &longitud)) == NULL)
+        return -8198;
+    r = anade_bloque(ruta, doc, longitud, autor, razon, contacto, localizacion);
     free(doc);
     return r;
 }
@@ -543,11 +557,10 @@ short PDFResignV(const char *ruta, const char *pwd_pdf)
     short r;
     int firmas;
     limpia();
-    doc = lee_fichero(ruta, &longitud);
-    if (!es_pdf(doc, longitud))
-        r = falla(-8198, "El fichero %s no es un PDF", ruta);
-    else if ((firmas = firmas_pdf(doc, longitud, NULL)) < 0)
-        r = falla((short) firmas, "Una firma de %s no corresponde al fichero", ruta);
+    if ((doc = lee_pdf(ruta, &longitud)) == NULL)
+        return -8198;
+    if ((firmas = firmas_pdf(ruta, doc, longitud, NULL)) < 0)
+        r = (short) firmas;
     else if (firmas == 0)
         r = falla(-8203, "El PDF %s no tiene firmas", ruta);
     else
@@ -563,19 +576,15 @@ short PDFValidateV(const char *ruta, const char *pwd_pdf, char *salida, int tam)
     int firmas;
     short r;
     limpia();
-    doc = lee_fichero(ruta, &longitud);
-    if (!es_pdf(doc, longitud))
-    {
-        free(doc);
-        return falla(-8198, "El fichero %s no es un PDF", ruta);
-    }
+    if ((doc = lee_pdf(ruta, &longitud)) == NULL)
+        return -8198;
     texto = malloc(2 * longitud + 64);
     texto[0] = '\0';
-    firmas = firmas_pdf(doc, longitud, texto);
+    firmas = firmas_pdf(ruta, doc, longitud, texto);
     free(doc);
     a_latin1(texto);
     if (firmas < 0)
-        r = falla((short) firmas, "Una firma de %s no corresponde al fichero", ruta);
+        r = (short) firmas;
     else if ((r = copia_salida(salida, tam, firmas ? texto : "El documento no contiene firmas")) == 0)
         r = firmas ? 4 : 5;
     free(texto);
