@@ -126,18 +126,21 @@ namespace com.renterix.security
         /// <returns></returns>
         public int CryptoAPI()
         {
-            // The literal arguments are passed to the library as they stand.
-            CodigoSalidaLast = LibESecure.Almacen_Anadir_CryptoAPI("t", "d", true, 1, 1);
-            // The literal is looked up from the normalized code, so any success shows the text for
-            // 1 rather than the raw value, and a raw 5 shows the text for -1.
-            LiteralSalidaLast = GetLiteralEdatalia(this.CodigoSalidaLast);
-
-            if (CodigoSalidaLast < 0)
+            lock (pass)
             {
-                TSTConfigImp.WriteLineEventLog(LogLevel.Error, Resources._999995, "LibESecure.Almacen_Anadir_CryptoAPI", CodigoSalidaLast, LiteralSalidaLast);
-            }
+                // The literal arguments are passed to the library as they stand.
+                CodigoSalidaLast = LibESecure.Almacen_Anadir_CryptoAPI("t", "d", true, 1, 1);
+                // The literal is looked up from the normalized code, so any success shows the text for
+                // 1 rather than the raw value, and a raw 5 shows the text for -1.
+                LiteralSalidaLast = GetLiteralEdatalia(this.CodigoSalidaLast);
 
-            return CodigoSalidaLast;
+                if (CodigoSalidaLast < 0)
+                {
+                    TSTConfigImp.WriteLineEventLog(LogLevel.Error, Resources._999995, "LibESecure.Almacen_Anadir_CryptoAPI", CodigoSalidaLast, LiteralSalidaLast);
+                }
+
+                return CodigoSalidaLast;
+            }
         }
 
         /// <summary>
@@ -177,14 +180,14 @@ namespace com.renterix.security
             lock (pass)
             {
                 const int _maxSize = 65535;
-                byte[] sreturn = new byte[_maxSize - 1];
+                byte[] sreturn = new byte[_maxSize];
 
                 CodigoSalidaLast = LibESecure.A_Verificar_XML_Simple(rutafich,"",sreturn, _maxSize,"");
 
                 // The whole buffer is decoded, trailing zeros included. The property setter then
                 // trims those zeros, so a buffer the library left untouched becomes an empty
                 // string and the fallback below applies.
-                LiteralSalidaLast = String.Format(Encoding.GetEncoding("iso-8859-1").GetString(sreturn, 0, sreturn.Length));
+                LiteralSalidaLast = Encoding.GetEncoding("iso-8859-1").GetString(sreturn, 0, sreturn.Length);
 
                 // When the library wrote no message, the text comes from the code table instead.
                 if (string.IsNullOrEmpty(LiteralSalidaLast))
@@ -302,11 +305,11 @@ namespace com.renterix.security
             lock (pass)
             {
                 const int _maxSize = 65535;
-                byte[] sreturn = new byte[_maxSize - 1];
+                byte[] sreturn = new byte[_maxSize];
 
                 CodigoSalidaLast = LibESecure.Verificar_Simple(rutafich, "", sreturn, _maxSize);
 
-                LiteralSalidaLast = String.Format(Encoding.GetEncoding("iso-8859-1").GetString(sreturn, 0, sreturn.Length));
+                LiteralSalidaLast = Encoding.GetEncoding("iso-8859-1").GetString(sreturn, 0, sreturn.Length);
 
                 if (string.IsNullOrEmpty(LiteralSalidaLast))
                 {
@@ -418,28 +421,30 @@ namespace com.renterix.security
         /// <returns></returns>
         public bool ReSignPades(string certificadosha1, string rutapdf, string rutapdffirmado, string pathcert, string pwdcert, string algoritmofirma)
         {
-            // This method takes no lock of its own. Thread ordering relies on the locks inside
-            // SetConfigurator and AgregarCertificadoAlmacen.
-            SetConfigurator(algoritmofirma, enumFormatos.XL);
-
-            if (!ValidarCertificado(certificadosha1, pathcert, pwdcert)) return false;
-
-            // Final -T //
-            File.Copy(rutapdf, rutapdffirmado, true);
-
-            // ReSign
-            CodigoSalidaLast = LibESecure.ReSign_PDF(rutapdffirmado, "");
-            if (CodigoSalidaLast < 0)
+            // Prepara Crtl de Hilos.
+            lock (pass)
             {
-                // On success LiteralSalidaLast keeps the message written during certificate
-                // validation.
-                LiteralSalidaLast = GetLiteralEdatalia(CodigoSalidaLast);
-                TSTConfigImp.WriteLineEventLog(LogLevel.Error, Resources._999995, "LibESecure.ReSign_PDF", CodigoSalidaLast, LiteralSalidaLast);
-                return false;
-            }
+                SetConfigurator(algoritmofirma, enumFormatos.XL);
 
-            TSTConfigImp.WriteLineEventLog(LogLevel.Debug, Resources._999995, "ReSignPades [LibESecure.ReSign_PDF]", CodigoSalidaLast, LiteralSalidaLast);
-            return true;
+                if (!ValidarCertificado(certificadosha1, pathcert, pwdcert)) return false;
+
+                // Final -T //
+                File.Copy(rutapdf, rutapdffirmado, true);
+
+                // ReSign
+                CodigoSalidaLast = LibESecure.ReSign_PDF(rutapdffirmado, "");
+                if (CodigoSalidaLast < 0)
+                {
+                    // On success LiteralSalidaLast keeps the message written during certificate
+                    // validation.
+                    LiteralSalidaLast = GetLiteralEdatalia(CodigoSalidaLast);
+                    TSTConfigImp.WriteLineEventLog(LogLevel.Error, Resources._999995, "LibESecure.ReSign_PDF", CodigoSalidaLast, LiteralSalidaLast);
+                    return false;
+                }
+
+                TSTConfigImp.WriteLineEventLog(LogLevel.Debug, Resources._999995, "ReSignPades [LibESecure.ReSign_PDF]", CodigoSalidaLast, LiteralSalidaLast);
+                return true;
+            }
         }
 
         /// <summary>
@@ -448,91 +453,97 @@ namespace com.renterix.security
         /// <returns></returns>
         public bool ValidarCertificado(string certifsha1, string pathcert, string pwdcert)
         {
-            TSTConfigImp.WriteLineEventLog(LogLevel.Info, Resources._999988, certifsha1, pathcert);
-
-            // Output [Validar Certificado]
-            int _maxSizeValidacion = 65535;
-            byte[] sprintC = new byte[_maxSizeValidacion - 1];
-
-            // Both an empty thumbprint and an empty path leave nothing to load, so validation
-            // stops before the store is cleared. A null in either argument does not match
-            // String.Empty and passes this check.
-            if (certifsha1 == String.Empty && pathcert == String.Empty)
+            lock (pass)
             {
-                TSTConfigImp.WriteLineEventLog(LogLevel.Error, Resources._999992);
-                return false;
-            }
+                TSTConfigImp.WriteLineEventLog(LogLevel.Info, Resources._999988, certifsha1, pathcert);
 
-            // A negative value means either the store add failed (the library code) or no
-            // certificate with a private key was found (-1). Otherwise the value is the store
-            // index passed to Validar_Almacen.
-            int cert = AgregarCertificadoAlmacen(certifsha1, pathcert, pwdcert);
+                // Output [Validar Certificado]
+                int _maxSizeValidacion = 65535;
+                byte[] sprintC = new byte[_maxSizeValidacion];
 
-            if (cert < 0)
-            {
-                TSTConfigImp.WriteLineLog(LogLevel.Error, "Error agregando certificado en el almacen del sistema, revise logs de RenterixEfirma. Codigo Salida: {0}", cert);
-                // The code is kept so callers can read why the certificate could not be loaded.
-                CodigoSalidaLast = cert;
-                return false;
-            }
-
-            do
-            {
-                // The library reports -55 when the output buffer is too small. The buffer size
-                // doubles and the call repeats until another code comes back, so 65535 grows to
-                // 131070, then 262140, and so on.
-                CodigoSalidaLast = LibESecure.Validar_Almacen(cert, sprintC, _maxSizeValidacion);
-
-                if (CodigoSalidaLast == -55)
+                // Both an empty thumbprint and an empty path leave nothing to load, so validation
+                // stops before the store is cleared. A null in either argument does not match
+                // String.Empty and passes this check.
+                if (certifsha1 == String.Empty && pathcert == String.Empty)
                 {
-                    // Output duplicado para aumentar capacidad.
-                    _maxSizeValidacion = _maxSizeValidacion * 2;
-                    sprintC = new byte[_maxSizeValidacion - 1];
+                    TSTConfigImp.WriteLineEventLog(LogLevel.Error, Resources._999992);
+                    return false;
                 }
-            } while (CodigoSalidaLast == -55);
 
-            // The whole buffer is decoded, including trailing zero bytes. The LiteralSalidaLast
-            // setter only trims zeros from the end of the finished message, and here the message
-            // ends with the decoded buffer.
-            String sprintValidacion = Encoding.Default.GetString(sprintC, 0, sprintC.Length);
+                // A negative value means either the store add failed (the library code) or no
+                // certificate with a private key was found (-1). Otherwise the value is the store
+                // index passed to Validar_Almacen.
+                int cert = AgregarCertificadoAlmacen(certifsha1, pathcert, pwdcert);
 
-            LiteralSalidaLast = string.Format("Resultado Validación Código Salida: {0} Mensaje {1}", CodigoSalidaLast, sprintValidacion).ToString();
+                if (cert < 0)
+                {
+                    TSTConfigImp.WriteLineLog(LogLevel.Error, "Error agregando certificado en el almacen del sistema, revise logs de RenterixEfirma. Codigo Salida: {0}", cert);
+                    // The code is kept so callers can read why the certificate could not be loaded.
+                    CodigoSalidaLast = cert;
+                    return false;
+                }
 
-            if (CodigoSalidaLast < 0)
-            {
-                TSTConfigImp.WriteLineLog(LogLevel.Debug, LiteralSalidaLast);
-                return false;
+                do
+                {
+                    // The library reports -55 when the output buffer is too small. The buffer size
+                    // doubles and the call repeats until another code comes back, so 65535 grows to
+                    // 131070, then 262140, and so on.
+                    CodigoSalidaLast = LibESecure.Validar_Almacen(cert, sprintC, _maxSizeValidacion);
+
+                    if (CodigoSalidaLast == -55)
+                    {
+                        // Output duplicado para aumentar capacidad.
+                        _maxSizeValidacion = _maxSizeValidacion * 2;
+                        sprintC = new byte[_maxSizeValidacion];
+                    }
+                } while (CodigoSalidaLast == -55);
+
+                // The whole buffer is decoded, including trailing zero bytes. The LiteralSalidaLast
+                // setter only trims zeros from the end of the finished message, and here the message
+                // ends with the decoded buffer.
+                String sprintValidacion = Encoding.Default.GetString(sprintC, 0, sprintC.Length);
+
+                LiteralSalidaLast = string.Format("Resultado Validación Código Salida: {0} Mensaje {1}", CodigoSalidaLast, sprintValidacion).ToString();
+
+                if (CodigoSalidaLast < 0)
+                {
+                    TSTConfigImp.WriteLineLog(LogLevel.Debug, LiteralSalidaLast);
+                    return false;
+                }
+
+                TSTConfigImp.WriteLineEventLog(LogLevel.Debug, Resources._999995, "ValidarCertificado [LibESecure.Validar_Almacen]", CodigoSalidaLast, LiteralSalidaLast);
+                return true;
             }
-
-            TSTConfigImp.WriteLineEventLog(LogLevel.Debug, Resources._999995, "ValidarCertificado [LibESecure.Validar_Almacen]", CodigoSalidaLast, LiteralSalidaLast);
-            return true;
         }
 
         public bool InformacionCertificados()
         {
-            const int _maxSize = 4096;
-            byte[] sprint = new byte[_maxSize];
-
-            // The output is read as entries separated by '|' with fields separated by '#'. The
-            // split results are not kept, and the method returns true whatever code the library
-            // gives.
-            int codigo = LibESecure.Informacion_Certificados(0, true, true, sprint, _maxSize);
-            String sprintC = GetLiteralEdatalia(codigo);
-
-            TSTConfigImp.WriteLineEventLog(LogLevel.Info, Resources._999995, "LibESecure.Informacion_Certificados", codigo, sprintC);
-
-            if (sprint.Length != 0)
+            lock (pass)
             {
-                // Devuelve la salida en un array separado.
-                String salida = Encoding.Default.GetString(sprint, 0, sprint.Length);
-                String[] items = salida.Split('|');
-                foreach (String it in items)
-                {
-                    String[] cert = it.Split('#');
-                }
-            }
+                const int _maxSize = 4096;
+                byte[] sprint = new byte[_maxSize];
 
-            return true;
+                // The output is read as entries separated by '|' with fields separated by '#'. The
+                // split results are not kept, and the method returns true whatever code the library
+                // gives.
+                int codigo = LibESecure.Informacion_Certificados(0, true, true, sprint, _maxSize);
+                String sprintC = GetLiteralEdatalia(codigo);
+
+                TSTConfigImp.WriteLineEventLog(LogLevel.Info, Resources._999995, "LibESecure.Informacion_Certificados", codigo, sprintC);
+
+                if (sprint.Length != 0)
+                {
+                    // Devuelve la salida en un array separado.
+                    String salida = Encoding.Default.GetString(sprint, 0, sprint.Length);
+                    String[] items = salida.Split('|');
+                    foreach (String it in items)
+                    {
+                        String[] cert = it.Split('#');
+                    }
+                }
+
+                return true;
+            }
         }
 
         /// <summary>
@@ -653,11 +664,11 @@ namespace com.renterix.security
         /// <summary>
         /// Método que inicializa diccionario de Códigos.
         /// </summary>
-        private void InicializaDiccionarioCodigos()
+        private static void InicializaDiccionarioCodigos()
         {
-            // The table is static but rebuilt by every constructor, so a new instance after
-            // Dispose restores it. Each key may appear only once, because Add throws on a
-            // duplicate.
+            // The table is static, built by every constructor and again by GetLiteralEdatalia
+            // after Dispose has cleared it. Each key may appear only once, because Add throws on
+            // a duplicate.
             LiteralesEDatalia = new Dictionary<int, string>();
             LiteralesEDatalia.Add(-55, "buffer de entrada demasiado pequeño");  //  Buffer de Entrada demasiado pequeño
             LiteralesEDatalia.Add(0, "Proceso realizado correctamente.");
@@ -808,8 +819,10 @@ namespace com.renterix.security
         public static string GetLiteralEdatalia(int salida)
         {
             string retval;
-            // This lookup reads the static table, which exists only after an instance has been
-            // constructed and is set to null again by Dispose.
+            // This lookup reads the static table. Dispose sets it to null, so it is built again
+            // here for whoever still holds the disposed instance.
+            if (LiteralesEDatalia == null)
+                InicializaDiccionarioCodigos();
             LiteralesEDatalia.TryGetValue(salida, out retval);
 
             // Codes missing from the table still yield a message that carries the number.
@@ -833,7 +846,7 @@ namespace com.renterix.security
         private static string EGET()
         {
             const int _maxSize = 65535;
-            byte[] _errorstr = new byte[_maxSize - 1];
+            byte[] _errorstr = new byte[_maxSize];
             // The buffer is decoded with the system default code page and the zero padding is
             // trimmed.
             LibESecure.EGET(false, _errorstr, _maxSize);
@@ -894,11 +907,15 @@ namespace com.renterix.security
             if (!disposedValue)
             {
                 // Clearing the static instance makes the next Instance call build a new object.
-                // Clearing the table makes GetLiteralEdatalia unusable until that happens.
+                // The table is cleared under the shared lock, so a call in progress on another
+                // thread ends first; GetLiteralEdatalia builds it again when next asked.
                 if (disposing)
                 {
-                    _efirma = null;
-                    LiteralesEDatalia = null;
+                    lock (pass)
+                    {
+                        _efirma = null;
+                        LiteralesEDatalia = null;
+                    }
                 }
                 disposedValue = true;
             }

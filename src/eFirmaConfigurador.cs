@@ -83,10 +83,10 @@ namespace com.renterix.security
                     Dir.Create();
                     try
                     {
-                        /* Asignacion de permisos globales a la carpeta*/
+                        /* Asignacion de permisos globales de lectura a la carpeta; la escritura queda con los permisos heredados*/
                         var dInfo = System.IO.Directory.GetAccessControl(Dir.FullName);
                         var securityIdentifier = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null);
-                        dInfo.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(securityIdentifier, System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
+                        dInfo.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(securityIdentifier, System.Security.AccessControl.FileSystemRights.ReadAndExecute, System.Security.AccessControl.AccessControlType.Allow));
                         System.IO.Directory.SetAccessControl(Dir.FullName, dInfo);
                     }
                     catch (Exception e)

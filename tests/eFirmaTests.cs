@@ -44,15 +44,18 @@ namespace com.renterix.security.Tests
             Assert.True(Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuracion")));
 
             firma.Dispose();
+            Assert.StartsWith("No existe el certificado", eFirma.GetLiteralEdatalia(-10));
             Assert.NotSame(firma, eFirma.Instance);
         }
 
         [Fact]
         public void GenerarCSV_DeFicheroAgrupaElCrc()
         {
-            string csv = firma.GenerarCSV(42, certificado);
-
-            Assert.Matches("^900042-" + DateTime.Now.Year + @"-\d{4}-\d{4}-\d*$", csv);
+            // Uno de cada 430 CRC tiene menos de ocho cifras: con 5000 códigos alguno lo tiene.
+            for (int i = 0; i < 5000; i++)
+            {
+                Assert.Matches("^900042-" + DateTime.Now.Year + @"-\d{4}-\d{4}-\d*$", firma.GenerarCSV(42, certificado));
+            }
             Assert.Equal(string.Empty, firma.GenerarCSV(42, Path.Combine(carpeta, "no-existe.pdf")));
         }
 
@@ -138,12 +141,12 @@ namespace com.renterix.security.Tests
             Assert.True(firma.SignXadesXL("", xml, firmadoXL, certificado, "1234", "SHA512", "", "", EnumXadesVersion.v_1_3_2, EnumXMLTipoFirma.Enveloping));
             Assert.Contains("Algoritmo=\"1\" XadesVer=\"4\" TipoFirma=\"0\" TipoTSP=\"0\"", File.ReadAllText(firmadoT));
             Assert.Contains("Algoritmo=\"5\" XadesVer=\"2\" TipoFirma=\"1\" TipoTSP=\"2\"", File.ReadAllText(firmadoXL));
-            Assert.True(firma.SignXadesXL("", xml, firmadoXL, certificado, "1234", "SHA512"));
+            Assert.True(firma.SignXadesXL("", xml, firmadoXL, Escribe("firmante {2}.pfx", "pkcs12"), "1234", "SHA512"));
             Assert.Contains("Algoritmo=\"5\" XadesVer=\"4\" TipoFirma=\"0\" TipoTSP=\"2\"", File.ReadAllText(firmadoXL));
 
             Assert.True(firma.VerifyXML(firmadoXL));
             Assert.Equal(1, firma.CodigoSalidaLast);
-            Assert.Contains("firmante.pfx", firma.LiteralSalidaLast);
+            Assert.Contains("firmante {2}.pfx", firma.LiteralSalidaLast);
 
             Assert.False(firma.VerifyXML(xml));
             Assert.Equal(-1112, firma.CodigoSalidaLast);
@@ -170,9 +173,9 @@ namespace com.renterix.security.Tests
             string firmadoXL = Path.Combine(carpeta, "contrato-xl.pdf");
             string refirmado = Path.Combine(carpeta, "contrato-re.pdf");
 
-            Assert.True(firma.SignPadesT("", pdf, firmadoT, certificado, "1234", "SHA256", "Ana", "Aprobación", "Bilbao", "ana@prueba"));
+            Assert.True(firma.SignPadesT("", pdf, firmadoT, certificado, "1234", "SHA256", "Ana", "Aprobación {1}", "Bilbao", "ana@prueba"));
             Assert.True(firma.SignPadesXL("", pdf, firmadoXL, certificado, "1234", "SHA256", "Ana", "Conforme", "Bilbao", "ana@prueba"));
-            Assert.Contains("Autor=Ana;Razon=Aprobación;Contacto=ana@prueba;Localizacion=Bilbao;PAdES=2", File.ReadAllText(firmadoT));
+            Assert.Contains("Autor=Ana;Razon=Aprobación {1};Contacto=ana@prueba;Localizacion=Bilbao;PAdES=2", File.ReadAllText(firmadoT));
             Assert.Contains("PAdES=3;Algoritmo=1;TipoTSP=2", File.ReadAllText(firmadoXL));
             Assert.True(firma.ReSignPades("", firmadoXL, refirmado, certificado, "1234", "SHA256"));
 
@@ -180,7 +183,7 @@ namespace com.renterix.security.Tests
             Assert.Matches("Firma 1: .*\nFirma 2: ", firma.LiteralSalidaLast);
 
             Assert.True(firma.VerifyPDF(firmadoT));
-            Assert.Contains("Razon=Aprobación;", firma.LiteralSalidaLast);
+            Assert.Contains("Razon=Aprobación {1};", firma.LiteralSalidaLast);
 
             Assert.False(firma.VerifyPDF(pdf));
             Assert.Equal(-1, firma.CodigoSalidaLast);

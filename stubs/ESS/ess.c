@@ -48,16 +48,15 @@ static short falla(short codigo, const char *formato, const char *valor)
     return codigo;
 }
 
-/* Copia el texto en la salida sin llaves (eFirma lo pasa por String.Format); -55 si no cabe. */
+/* Copia el texto, con su '\0', en la salida; -55 si no cabe. */
 static short copia_salida(char *salida, int tam, const char *texto)
 {
-    size_t n = strlen(texto), i;
+    size_t n = strlen(texto);
     char bytes[24];
     snprintf(bytes, sizeof bytes, "%lu", (unsigned long) n + 1);
     if (salida == NULL || tam <= 0 || n + 1 > (size_t) tam)
         return falla(-55, "La salida necesita %s bytes", bytes);
-    for (i = 0; i <= n; i++)
-        salida[i] = texto[i] == '{' ? '(' : texto[i] == '}' ? ')' : texto[i];
+    memcpy(salida, texto, n + 1);
     return 0;
 }
 
