@@ -240,8 +240,9 @@ namespace com.renterix.security
                     // Extension count from the token.
                     return ((TimeStampToken)pkcs7).Extensions.Length;
                 }
+                // A decoded token with no extensions has none to count.
+                return 0;
             }
-            // A token with no extensions returns -1 here, the same value as a decode error.
             return -1;
         }
 

@@ -27,17 +27,20 @@ namespace com.renterix.security
                 for (int i = 0; i < asn1Extensions.ChildNodeCount; i++)
                 {
                     // Paths are relative to the extensions node: child i, then its first child,
-                    // whose items 0 and 1 are read as the OID and the value. For example, i = 2
-                    // gives "/2/0/0" and "/2/0/1".
+                    // whose item 0 is the OID and item 1 the value, or the critical flag that then
+                    // comes before it. For example, i = 2 gives "/2/0/0" and "/2/0/1".
                     string oidPath = string.Format("/{0}/0/0", Convert.ToString(i));
                     string valuePath = string.Format("/{0}/0/1", Convert.ToString(i));
 
                     Extension extension = new Extension();
                     extension.ExtnID = asn1Extensions.GetDescendantNodeByPath(oidPath).GetDataStr(false).Trim();
                     extension.ExtnName = oid.GetOidName(extension.ExtnID);
-                    // The critical flag is always set to false here. The critical getters built on
-                    // this array therefore report 0 for every extension.
-                    extension.Critical = false;
+                    // The critical flag is an optional BOOLEAN (tag 0x01), false when absent; when
+                    // present, the value is item 2.
+                    Asn1Node criticalNode = asn1Extensions.GetDescendantNodeByPath(valuePath);
+                    extension.Critical = criticalNode.Tag == 0x01 && criticalNode.Data[0] != 0x00;
+                    if (criticalNode.Tag == 0x01)
+                        valuePath = string.Format("/{0}/0/2", Convert.ToString(i));
                     // Text is trimmed; a missing node at this path would throw, and nothing here
                     // catches it.
                     extension.ExtnValue = asn1Extensions.GetDescendantNodeByPath(valuePath).GetDataStr(false).Trim();

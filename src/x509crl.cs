@@ -202,6 +202,8 @@ namespace com.renterix.security
                     }
                     else if (crlOidNode.GetDataStr(false).Trim() == "2.5.29.28")
                     {
+                        if (TbsCertList.IssuingDistributionPoint == null)
+                            TbsCertList.IssuingDistributionPoint = new IssuingDistributionPoint();
 
                         for (int k = 0; k < crlExtensionNode.ChildNodeCount; k++)
                         {
@@ -260,16 +262,16 @@ namespace com.renterix.security
                                             {
                                                 TbsCertList.IssuingDistributionPoint.onlyContainsCACerts = true;
                                             }
-                                            else if (asn1SecondChild.Tag == 0x84)//onlySomeReasons
+                                            else if (asn1SecondChild.Tag == 0x83)//onlySomeReasons
                                             {
                                                 int reasonIntValue = System.Convert.ToInt32(Asn1Util.BytesToLong(asn1SecondChild.Data).ToString());
                                                 TbsCertList.IssuingDistributionPoint.onlySomeReasons = (EnumReasonCode)reasonIntValue;
                                             }
-                                            else if (asn1SecondChild.Tag == 0x85 && asn1SecondChild.Data[0] == 0xFF)//indirectCRL
+                                            else if (asn1SecondChild.Tag == 0x84 && asn1SecondChild.Data[0] == 0xFF)//indirectCRL
                                             {
                                                 TbsCertList.IssuingDistributionPoint.indirectCRL = true;
                                             }
-                                            else if (asn1SecondChild.Tag == 0x86 && asn1SecondChild.Data[0] == 0xFF)//onlyContainsAttributeCerts
+                                            else if (asn1SecondChild.Tag == 0x85 && asn1SecondChild.Data[0] == 0xFF)//onlyContainsAttributeCerts
                                             {
                                                 TbsCertList.IssuingDistributionPoint.onlyContainsAttributeCerts = true;
                                             }
@@ -301,7 +303,7 @@ namespace com.renterix.security
         /// esta revocado
         /// </summary>
         /// <param name="CertificateSerialNumber">Certificado</param>
-        /// <returns></returns>
+        /// <returns>Posición del certificado en la lista de revocados, o -1 si no está revocado</returns>
         public int IsRevocated(string CertificateSerialNumber)
         {
             if (TbsCertList.RevokedCertificates != null)
@@ -319,7 +321,7 @@ namespace com.renterix.security
                 }
             }
 
-            return 0;
+            return -1;
         }
 
 
