@@ -194,6 +194,31 @@ namespace com.renterix.security.Tests
             Assert.Equal(-8198, firma.CodigoSalidaLast);
             Assert.False(firma.SignPadesT("", certificado, firmadoT, certificado, "1234", "SHA256", "", "", "", ""));
             Assert.Equal(-8198, firma.CodigoSalidaLast);
+
+            // Refirmar mientras otro hilo firma con otro certificado y añade el almacén del sistema.
+            File.WriteAllText(Path.Combine(almacenSistema, "3333333333333333333333333333333333333333.pfx"), "pkcs12");
+            string otro = Escribe("otro.pfx", "pkcs12");
+            var hilo = new System.Threading.Thread(() =>
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    firma.SignPadesT("", pdf, Path.Combine(carpeta, "otro.pdf"), otro, "", "SHA1", "", "", "", "");
+                    firma.CryptoAPI();
+                }
+            });
+            hilo.Start();
+            try
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    Assert.True(firma.ReSignPades("", firmadoXL, refirmado, certificado, "1234", "SHA256"));
+                    Assert.Contains("Certificado=" + certificado + ";Autor=;Razon=;Contacto=;Localizacion=;PAdES=3;Algoritmo=1;", File.ReadAllText(refirmado));
+                }
+            }
+            finally
+            {
+                hilo.Join();
+            }
         }
 
         [Fact]
@@ -211,6 +236,28 @@ namespace com.renterix.security.Tests
             Assert.True(firma.InformacionCertificados());
             NLog.LogManager.Configuration = null;
             Assert.Contains("Informacion_Certificados Código de salida: 3 ", memoria.Logs[memoria.Logs.Count - 1]);
+
+            // CryptoAPI desde otro hilo no cambia el resultado de una verificación en curso.
+            string xml = Escribe("sin-firma.xml", "<a/>");
+            var hilo = new System.Threading.Thread(() =>
+            {
+                for (int i = 0; i < 200; i++)
+                {
+                    firma.CryptoAPI();
+                }
+            });
+            hilo.Start();
+            try
+            {
+                for (int i = 0; i < 200; i++)
+                {
+                    Assert.False(firma.VerifyXML(xml));
+                }
+            }
+            finally
+            {
+                hilo.Join();
+            }
 
             Environment.SetEnvironmentVariable("ESS_STORE", Path.Combine(carpeta, "no-existe"));
             Assert.Equal(-29, firma.CryptoAPI());
