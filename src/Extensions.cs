@@ -37,10 +37,13 @@ namespace com.renterix.security
                     extension.ExtnName = oid.GetOidName(extension.ExtnID);
                     // The critical flag is an optional BOOLEAN (tag 0x01), false when absent; when
                     // present, the value is item 2.
+                    extension.Critical = false;
                     Asn1Node criticalNode = asn1Extensions.GetDescendantNodeByPath(valuePath);
-                    extension.Critical = criticalNode.Tag == 0x01 && criticalNode.Data[0] != 0x00;
                     if (criticalNode.Tag == 0x01)
+                    {
+                        extension.Critical = criticalNode.Data[0] != 0x00;
                         valuePath = string.Format("/{0}/0/2", Convert.ToString(i));
+                    }
                     // Text is trimmed; a missing node at this path would throw, and nothing here
                     // catches it.
                     extension.ExtnValue = asn1Extensions.GetDescendantNodeByPath(valuePath).GetDataStr(false).Trim();
