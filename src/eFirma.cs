@@ -26,7 +26,7 @@ namespace com.renterix.security
                 // The shared lock object guards both creation of the single instance and every
                 // library call, since the library keeps one global certificate store and one
                 // last-error text.
-                lock (pass)
+                lock (bloqueo)
                 {
                     if (_efirma == null)
                     {
@@ -126,7 +126,7 @@ namespace com.renterix.security
         /// <returns></returns>
         public int CryptoAPI()
         {
-            lock (pass)
+            lock (bloqueo)
             {
                 // The literal arguments are passed to the library as they stand.
                 CodigoSalidaLast = LibESecure.Almacen_Anadir_CryptoAPI("t", "d", true, 1, 1);
@@ -151,7 +151,7 @@ namespace com.renterix.security
         {
             // Configuration changes take the shared lock so they cannot interleave with a signing
             // that reads the options.
-            lock (pass)
+            lock (bloqueo)
             {
                 eFirmaConfigurador.SetConfiguracion(xmlconfig);
             }
@@ -163,7 +163,7 @@ namespace com.renterix.security
         /// <param name="rutaimagen"></param>
         public void SetConfiguracionWidgetImagen(string rutaimagen)
         {
-            lock (pass)
+            lock (bloqueo)
             {
                 eFirmaConfigurador.SetWidgetImagen(rutaimagen);
             }
@@ -177,7 +177,7 @@ namespace com.renterix.security
         public bool VerifyXML(string rutafich)
         {
             // Prepara Crtl de Hilos.
-            lock (pass)
+            lock (bloqueo)
             {
                 const int _maxSize = 65535;
                 byte[] sreturn = new byte[_maxSize];
@@ -230,7 +230,7 @@ namespace com.renterix.security
         public bool SignXadesT(string certificadosha1, string rutaxml, string rutaxmlfirmado, string pathcert, string pwdcert, string algoritmofirma, string nodooperacion = "", string nodoatributo = "", EnumXadesVersion versionXades = EnumXadesVersion.v_1_4_2, EnumXMLTipoFirma TipoFirmaXML = EnumXMLTipoFirma.Envelop)
         {
             // Hilos
-            lock (pass)
+            lock (bloqueo)
             {
                 // Options must be written before the certificate is loaded and the file is signed,
                 // because the library reads its configuration at signing time. The format T here
@@ -274,7 +274,7 @@ namespace com.renterix.security
         public bool SignXadesXL(string certificadosha1, string rutaxml, string rutaxmlfirmado, string pathcert, string pwdcert, string algoritmofirma, string nodooperacion = "", string nodoatributo = "", EnumXadesVersion versionXades = EnumXadesVersion.v_1_4_2, EnumXMLTipoFirma TipoFirmaXML = EnumXMLTipoFirma.Envelop)
         {
             // Hilos
-            lock (pass)
+            lock (bloqueo)
             {
                 // The same signing call as SignXadesT; only the XL format written into the options
                 // here changes the signature produced.
@@ -302,7 +302,7 @@ namespace com.renterix.security
         public bool VerifyPDF(string rutafich)
         {
             // Prepara Crtl de Hilos.
-            lock (pass)
+            lock (bloqueo)
             {
                 const int _maxSize = 65535;
                 byte[] sreturn = new byte[_maxSize];
@@ -343,7 +343,7 @@ namespace com.renterix.security
             string autor, string razon, string location, string contact)
         {
             // Prepara Crtl de Hilos.
-            lock (pass)
+            lock (bloqueo)
             {
                 // PDF signing keeps the default XAdES version and envelope type, so only a change
                 // of algorithm or format causes the configuration file to be saved.
@@ -386,7 +386,7 @@ namespace com.renterix.security
             string autor, string razon, string location, string contact)
         {
             // Prepara Crtl de Hilos.
-            lock (pass)
+            lock (bloqueo)
             {
                 // XL format makes the in-place signature carry the long-term validation data. The
                 // rest of the flow matches SignPadesT.
@@ -422,7 +422,7 @@ namespace com.renterix.security
         public bool ReSignPades(string certificadosha1, string rutapdf, string rutapdffirmado, string pathcert, string pwdcert, string algoritmofirma)
         {
             // Prepara Crtl de Hilos.
-            lock (pass)
+            lock (bloqueo)
             {
                 SetConfigurator(algoritmofirma, enumFormatos.XL);
 
@@ -453,7 +453,7 @@ namespace com.renterix.security
         /// <returns></returns>
         public bool ValidarCertificado(string certifsha1, string pathcert, string pwdcert)
         {
-            lock (pass)
+            lock (bloqueo)
             {
                 TSTConfigImp.WriteLineEventLog(LogLevel.Info, Resources._999988, certifsha1, pathcert);
 
@@ -503,7 +503,7 @@ namespace com.renterix.security
                 // ends with the decoded buffer.
                 String sprintValidacion = Encoding.Default.GetString(sprintC, 0, sprintC.Length);
 
-                LiteralSalidaLast = string.Format("Resultado Validación Código Salida: {0} Mensaje {1}", CodigoSalidaLast, sprintValidacion).ToString();
+                LiteralSalidaLast = string.Format("Resultado Validación Código Salida: {0} Mensaje {1}", CodigoSalidaLast, sprintValidacion);
 
                 if (CodigoSalidaLast < 0)
                 {
@@ -518,7 +518,7 @@ namespace com.renterix.security
 
         public bool InformacionCertificados()
         {
-            lock (pass)
+            lock (bloqueo)
             {
                 const int _maxSize = 4096;
                 byte[] sprint = new byte[_maxSize];
@@ -606,7 +606,7 @@ namespace com.renterix.security
         /// <returns></returns>
         private int AgregarCertificadoAlmacen(string certificadosha1, string pathcert, string pwdcert)
         {
-            lock (pass)
+            lock (bloqueo)
             {
                 // 1. Eliminar todos los certificados del almacen.
                 for (int i = LibESecure.Almacen_Cuenta_Cert() - 1; i >= 0; i--)
@@ -654,7 +654,7 @@ namespace com.renterix.security
 
                 if (newcertindex < 0)
                 {
-                    return (newcertindex = -1);
+                    return -1;
                 }
 
                 return newcertindex;
@@ -831,10 +831,10 @@ namespace com.renterix.security
 
             // The library's own detail of the last error is appended whenever it is not empty, so
             // the message can carry detail beyond the table text.
-            string tos = EGET();
-            if (!string.IsNullOrEmpty(tos))
+            string detalle = EGET();
+            if (!string.IsNullOrEmpty(detalle))
             {
-                retval = String.Format("{0} - {1}", retval, tos);
+                retval = String.Format("{0} - {1}", retval, detalle);
             }
 
             return retval;
@@ -911,7 +911,7 @@ namespace com.renterix.security
                 // thread ends first; GetLiteralEdatalia builds it again when next asked.
                 if (disposing)
                 {
-                    lock (pass)
+                    lock (bloqueo)
                     {
                         _efirma = null;
                         LiteralesEDatalia = null;
@@ -932,7 +932,7 @@ namespace com.renterix.security
         /// This is the single lock shared by Instance, the public operations and the store
         /// handling. Calls from different threads into the library are serialized through it.
         /// </summary>
-        private static Object pass = new Object();
+        private static Object bloqueo = new Object();
       
     }
 }

@@ -24,7 +24,7 @@ namespace com.renterix.security
 
         internal static OpcionesINI OpcionesINICurrent = new OpcionesINI();
 
-        private static Object pass = new Object();
+        private static Object bloqueo = new Object();
 
         public static void InitializeConfig()
         {
@@ -43,7 +43,7 @@ namespace com.renterix.security
         {
 
 
-            lock (pass)
+            lock (bloqueo)
             {
                 short activate = LibESecure.QueryActivate();
                 
@@ -74,7 +74,7 @@ namespace com.renterix.security
 
         private static void CreateDefaultFolderConfig()
         {
-            lock (pass)
+            lock (bloqueo)
             {
                 DirectoryInfo Dir = new DirectoryInfo(PathDirectoryConfig);
 
@@ -103,7 +103,7 @@ namespace com.renterix.security
 
         public static void SetConfiguracion(string xmlconfiguracion)
         {
-            lock (pass)
+            lock (bloqueo)
             {
                 XmlDocument doc = new XmlDocument();
 
@@ -185,12 +185,12 @@ namespace com.renterix.security
 
         internal static void SaveConfigINI()
         {
-            lock (pass)
+            lock (bloqueo)
             {
-                FileInfo File = new FileInfo(PathFileConfig);
+                FileInfo fichero = new FileInfo(PathFileConfig);
 
 
-                using (StreamWriter writer = File.CreateText())
+                using (StreamWriter writer = fichero.CreateText())
                 {
                     GuardarSeccion(writer, "General");
                     GuardarSeccion(writer, "SelloTSP");
