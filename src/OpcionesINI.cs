@@ -158,16 +158,16 @@ namespace com.renterix.security
             CertificadoIncluirCadena = true;
 
             XmlMeterCerts = true;    
-            XmlTipoFirma = 0;
+            XmlTipoFirma = (int)EnumXMLTipoFirma.Envelop;
             XmlUsarXades = true;
-            XmlXadesVer = 4;
-            XmlAlgoritmoFirma = 3;
+            XmlXadesVer = (int)EnumXadesVersion.v_1_4_2;
+            XmlAlgoritmoFirma = (int)EnumAlgoritmoXades.SHA256;
 
-            AlgoritmoFirmaPades = 1;
-            PAdES = 3;
-            Tipo_TSP = 2;
+            AlgoritmoFirmaPades = (int)EnumAlgoritmoPades.SHA256;
+            PAdES = (int)EnumPAdES.PadesLTV;
+            Tipo_TSP = (int)EnumTipoTSP.ES_XL;
             ExtraSpace = 1;
-            LTV_ValidationMethod = 2;
+            LTV_ValidationMethod = (int)enumTipoValidacionLTV.OCSP_CRL;
 
             ActivarSelloNTP = false;
             UrlServidorNTP = "ntp1.timeservice.example";

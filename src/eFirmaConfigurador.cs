@@ -292,10 +292,10 @@ namespace com.renterix.security
             switch (value)
             {
                 case enumFormatos.T: //Implicitas para PAdES
-                    OpcionesINICurrent.Tipo_TSP = 0;
+                    OpcionesINICurrent.Tipo_TSP = (int)EnumTipoTSP.ES_T;
                     OpcionesINICurrent.ActivarOCSP = false;
 
-                    OpcionesINICurrent.PAdES = 2;
+                    OpcionesINICurrent.PAdES = (int)EnumPAdES.PadesCMS;
                     
                     OpcionesINICurrent.XmlXadesVer = (int)Version;
                     OpcionesINICurrent.CertificadoIncluirCadena = false;
@@ -308,13 +308,13 @@ namespace com.renterix.security
                     break;
 
                 case enumFormatos.XL:  //Implicitas para CAdES y XAdES
-                    OpcionesINICurrent.Tipo_TSP = 2;
+                    OpcionesINICurrent.Tipo_TSP = (int)EnumTipoTSP.ES_XL;
                     OpcionesINICurrent.ActivarOCSP = true;
                                      
                  
                    
                     OpcionesINICurrent.XmlXadesVer = (int)Version;
-                    OpcionesINICurrent.PAdES = 3;
+                    OpcionesINICurrent.PAdES = (int)EnumPAdES.PadesLTV;
                     OpcionesINICurrent.CertificadoIncluirCadena = true;
 
                     OpcionesINICurrent.XmlMeterCerts = true;
