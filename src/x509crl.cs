@@ -161,18 +161,18 @@ namespace com.renterix.security
                     }
                     else if (crlOidNode.GetDataStr(false).Trim() == "2.5.29.35")
                     {
-                        Asn1Node crlNumberIntegerNode = crlExtensionNode.GetDescendantNodeByPath("/1/0");
-                        for (int l = 0; l < crlNumberIntegerNode.ChildNodeCount; l++)
+                        Asn1Node authorityKeyIdNode = crlExtensionNode.GetDescendantNodeByPath("/1/0");
+                        for (int l = 0; l < authorityKeyIdNode.ChildNodeCount; l++)
                         {
-                            Asn1Node crlNumberIntegerChildNode = crlNumberIntegerNode.GetChildNode(l);
-                            if (crlNumberIntegerChildNode.Tag == 0x80)
+                            Asn1Node authorityKeyIdChildNode = authorityKeyIdNode.GetChildNode(l);
+                            if (authorityKeyIdChildNode.Tag == 0x80)
                             {
                                 if (TbsCertList.AuthorityKeyIdentifier == null)
                                     TbsCertList.AuthorityKeyIdentifier = new AuthorityKeyIdentifier();
 
-                                TbsCertList.AuthorityKeyIdentifier.KeyIdentifier = crlNumberIntegerChildNode.GetDataStr(false).Trim();
+                                TbsCertList.AuthorityKeyIdentifier.KeyIdentifier = authorityKeyIdChildNode.GetDataStr(false).Trim();
                             }
-                            else if (crlNumberIntegerChildNode.Tag == 0xa1)
+                            else if (authorityKeyIdChildNode.Tag == 0xa1)
                             {
                                 if (TbsCertList.AuthorityKeyIdentifier == null)
                                     TbsCertList.AuthorityKeyIdentifier = new AuthorityKeyIdentifier();
@@ -182,21 +182,21 @@ namespace com.renterix.security
                                     TbsCertList.AuthorityKeyIdentifier.AuthorityCertIssuer.DirectoryName = new Dn[0];
 
                                 Dn[] dns = TbsCertList.AuthorityKeyIdentifier.AuthorityCertIssuer.DirectoryName;
-                                for (int m = 0; m < crlNumberIntegerChildNode.ChildNodeCount; m++)
+                                for (int m = 0; m < authorityKeyIdChildNode.ChildNodeCount; m++)
                                 {
                                     Array.Resize<Dn>(ref dns, dns.Length + 1);
-                                    Dn dn = new Dn(crlNumberIntegerChildNode.GetChildNode(m).GetDescendantNodeByPath("/0"));
+                                    Dn dn = new Dn(authorityKeyIdChildNode.GetChildNode(m).GetDescendantNodeByPath("/0"));
                                     dns[dns.Length - 1] = dn;
                                 }
 
                                 TbsCertList.AuthorityKeyIdentifier.AuthorityCertIssuer.DirectoryName = dns;
                             }
-                            else if (crlNumberIntegerChildNode.Tag == 0x82)
+                            else if (authorityKeyIdChildNode.Tag == 0x82)
                             {
                                 if (TbsCertList.AuthorityKeyIdentifier == null)
                                     TbsCertList.AuthorityKeyIdentifier = new AuthorityKeyIdentifier();
 
-                                TbsCertList.AuthorityKeyIdentifier.AuthorityCertSerialNumber = crlNumberIntegerChildNode.GetDataStr(false).Trim();
+                                TbsCertList.AuthorityKeyIdentifier.AuthorityCertSerialNumber = authorityKeyIdChildNode.GetDataStr(false).Trim();
                             }
                         }
                     }

@@ -12,34 +12,34 @@ namespace com.renterix.security.asn1processor {
         /// OverflowException.
         /// </summary>
         public override void Encode(Stream bt, string oidStr) {
-            string[] array = oidStr.Split('.');
-            ulong[] array2 = new ulong[array.Length];
-            for (int i = 0; i < array.Length; i++) {
-                array2[i] = Convert.ToUInt64(array[i]);
+            string[] arcTexts = oidStr.Split('.');
+            ulong[] arcs = new ulong[arcTexts.Length];
+            for (int i = 0; i < arcTexts.Length; i++) {
+                arcs[i] = Convert.ToUInt64(arcTexts[i]);
             }
-            for (int j = 0; j < array2.Length; j++) {
-                EncodeValue(bt, array2[j]);
+            for (int j = 0; j < arcs.Length; j++) {
+                EncodeValue(bt, arcs[j]);
             }
         }
         public override string Decode(Stream bt) {
-            string text = "";
-            ulong num = 0uL;
-            bool flag = true;
+            string oidText = "";
+            ulong arc = 0uL;
+            bool firstArc = true;
             // An empty stream returns an empty string.
             while (bt.Position < bt.Length) {
                 try {
-                    DecodeValue(bt, ref num);
-                    if (flag) {
-                        text = num.ToString();
-                        flag = false;
+                    DecodeValue(bt, ref arc);
+                    if (firstArc) {
+                        oidText = arc.ToString();
+                        firstArc = false;
                     } else {
-                        text = text + "." + num.ToString();
+                        oidText = oidText + "." + arc.ToString();
                     }
                 } catch (Exception ex) {
                     throw new Exception("Failed to decode OID value: " + ex.Message);
                 }
             }
-            return text;
+            return oidText;
         }
     }
 }
