@@ -87,7 +87,7 @@ namespace com.renterix.security
             {
                 // The code table and the configuration are set up together, so GetLiteralEdatalia
                 // has a table once construction completes.
-                lock (this)
+                lock (bloqueo)
                 {
                     // Ejecuta metodo Construye la lista de códigos devueltos por E-Datalia.
                     InicializaDiccionarioCodigos();
@@ -818,26 +818,30 @@ namespace com.renterix.security
         /// <returns></returns>
         public static string GetLiteralEdatalia(int salida)
         {
-            string retval;
-            // This lookup reads the static table. Dispose sets it to null, so it is built again
-            // here for whoever still holds the disposed instance.
-            if (LiteralesEDatalia == null)
-                InicializaDiccionarioCodigos();
-            LiteralesEDatalia.TryGetValue(salida, out retval);
-
-            // Codes missing from the table still yield a message that carries the number.
-            if (retval == null)
-                retval = String.Format("No se pudo resolver el código de salida: {0}. Contacte con soporte RenterixEFirma.", salida);
-
-            // The library's own detail of the last error is appended whenever it is not empty, so
-            // the message can carry detail beyond the table text.
-            string detalle = EGET();
-            if (!string.IsNullOrEmpty(detalle))
+            lock (bloqueo)
             {
-                retval = String.Format("{0} - {1}", retval, detalle);
-            }
+                string retval;
+                // This lookup reads the static table. Dispose sets it to null, so it is built again
+                // here for whoever still holds the disposed instance. The shared lock keeps the
+                // table and the library's last error from changing under a direct caller.
+                if (LiteralesEDatalia == null)
+                    InicializaDiccionarioCodigos();
+                LiteralesEDatalia.TryGetValue(salida, out retval);
 
-            return retval;
+                // Codes missing from the table still yield a message that carries the number.
+                if (retval == null)
+                    retval = String.Format("No se pudo resolver el código de salida: {0}. Contacte con soporte RenterixEFirma.", salida);
+
+                // The library's own detail of the last error is appended whenever it is not empty, so
+                // the message can carry detail beyond the table text.
+                string detalle = EGET();
+                if (!string.IsNullOrEmpty(detalle))
+                {
+                    retval = String.Format("{0} - {1}", retval, detalle);
+                }
+
+                return retval;
+            }
         }
 
         /// <summary>

@@ -46,6 +46,36 @@ namespace com.renterix.security.Tests
             firma.Dispose();
             Assert.StartsWith("No existe el certificado", eFirma.GetLiteralEdatalia(-10));
             Assert.NotSame(firma, eFirma.Instance);
+
+            // Crear y desechar instancias en otro hilo no rompe la tabla de quien pide un literal.
+            Exception error = null;
+            var hilo = new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    for (int i = 0; i < 2000; i++)
+                    {
+                        new eFirma().Dispose();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            hilo.Start();
+            try
+            {
+                while (hilo.IsAlive)
+                {
+                    Assert.StartsWith("No existe el certificado", eFirma.GetLiteralEdatalia(-10));
+                }
+            }
+            finally
+            {
+                hilo.Join();
+            }
+            Assert.Null(error);
         }
 
         [Fact]
